@@ -5,7 +5,10 @@ namespace GCLaunch
 {
     public class GCOMAFXDialogBox : Form
     {
-        private System.Windows.Forms.Label label1;
+        private System.Windows.Forms.Label comafxLabel;
+        private System.Windows.Forms.ListBox ComafxListBox;
+        private System.Windows.Forms.Button ComafxOkBut;
+        private System.Windows.Forms.Button ComafxCancelBut;
         private System.ComponentModel.Container components;
 
         public GCOMAFXDialogBox()
@@ -15,28 +18,61 @@ namespace GCLaunch
 
         public void AddToListItem(string[] items)
         {
-
+            ComafxListBox.Items.AddRange(items);
         }
 
         public string getSelectedItem()
         {
-            return "";
+            if (ComafxListBox.SelectedItem == null)
+                return "";
+            return ComafxListBox.SelectedItem.ToString();
         }
 
         private void InitializeComponent()
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(GCOMAFXDialogBox));
-            this.label1 = new System.Windows.Forms.Label();
+            this.comafxLabel = new System.Windows.Forms.Label();
+            this.ComafxListBox = new System.Windows.Forms.ListBox();
+            this.ComafxOkBut = new System.Windows.Forms.Button();
+            this.ComafxCancelBut = new System.Windows.Forms.Button();
             this.SuspendLayout();
             // 
-            // label1
+            // comafxLabel
             // 
-            this.label1.AutoSize = true;
-            this.label1.Location = new System.Drawing.Point(82, 136);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(28, 13);
-            this.label1.TabIndex = 0;
-            this.label1.Text = "Test";
+            this.comafxLabel.AutoSize = true;
+            this.comafxLabel.Location = new System.Drawing.Point(12, 9);
+            this.comafxLabel.Name = "comafxLabel";
+            this.comafxLabel.Size = new System.Drawing.Size(190, 13);
+            this.comafxLabel.TabIndex = 0;
+            this.comafxLabel.Text = "Which commentary do you want to add?";
+            this.comafxLabel.Click += new System.EventHandler(this.comafxLabel_Click);
+            // 
+            // ComafxListBox
+            // 
+            this.ComafxListBox.FormattingEnabled = true;
+            this.ComafxListBox.Location = new System.Drawing.Point(12, 30);
+            this.ComafxListBox.Name = "ComafxListBox";
+            this.ComafxListBox.Size = new System.Drawing.Size(359, 199);
+            this.ComafxListBox.TabIndex = 1;
+            this.ComafxListBox.SelectedIndexChanged += new System.EventHandler(this.ComafxListBox_SelectedIndexChanged);
+            // 
+            // ComafxOkBut
+            // 
+            this.ComafxOkBut.Location = new System.Drawing.Point(215, 238);
+            this.ComafxOkBut.Name = "ComafxOkBut";
+            this.ComafxOkBut.Size = new System.Drawing.Size(75, 23);
+            this.ComafxOkBut.TabIndex = 2;
+            this.ComafxOkBut.Text = "OK";
+            this.ComafxOkBut.Click += new System.EventHandler(this.ComafxOkBut_Click);
+            // 
+            // ComafxCancelBut
+            // 
+            this.ComafxCancelBut.Location = new System.Drawing.Point(296, 238);
+            this.ComafxCancelBut.Name = "ComafxCancelBut";
+            this.ComafxCancelBut.Size = new System.Drawing.Size(75, 23);
+            this.ComafxCancelBut.TabIndex = 3;
+            this.ComafxCancelBut.Text = "Cancel";
+            this.ComafxCancelBut.Click += new System.EventHandler(this.ComafxCancelBut_Click);
             // 
             // GCOMAFXDialogBox
             // 
@@ -45,7 +81,10 @@ namespace GCLaunch
             this.BackgroundImage = ((System.Drawing.Image)(resources.GetObject("$this.BackgroundImage")));
             this.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Center;
             this.ClientSize = new System.Drawing.Size(383, 273);
-            this.Controls.Add(this.label1);
+            this.Controls.Add(this.comafxLabel);
+            this.Controls.Add(this.ComafxListBox);
+            this.Controls.Add(this.ComafxOkBut);
+            this.Controls.Add(this.ComafxCancelBut);
             this.DoubleBuffered = true;
             this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
             this.Name = "GCOMAFXDialogBox";
@@ -66,7 +105,8 @@ namespace GCLaunch
 
         private void ComafxOkBut_Click(object sender, EventArgs e)
         {
-
+            this.DialogResult = DialogResult.OK;
+            this.Close();
         }
 
         private void ComafxCancelBut_Click(object sender, EventArgs e)

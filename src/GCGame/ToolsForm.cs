@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Diagnostics;
 using System.IO;
+using System.Xml.Linq;
 
 namespace GCLaunch
 {
@@ -37,6 +38,7 @@ namespace GCLaunch
         private System.Windows.Forms.Label label2;
         private System.Windows.Forms.Label TooInfo;
         private string m_CommentaryPath;
+        private System.Drawing.Rectangle m_ToolBoxBounds;
 
         public ToolsForm()
         {
@@ -44,7 +46,7 @@ namespace GCLaunch
             InitializeComponent();
             LoadToolCatagory();
             m_CommentaryPath = System.Environment.CurrentDirectory;
-            m_CommentaryPath = m_CommentaryPath + @"\Media\commentary\";
+            m_CommentaryPath = Path.Combine(m_CommentaryPath, "Media", "commentary") + Path.DirectorySeparatorChar;
             LoadCommentaryMainFile();
             m_CurrentListView = T_CurrentListView.kNone;
             optionsImageList = new ImageList();
@@ -148,6 +150,7 @@ namespace GCLaunch
             this.toolStripUseBut.Name = "toolStripUseBut";
             this.toolStripUseBut.Size = new System.Drawing.Size(29, 22);
             this.toolStripUseBut.Text = "Use";
+            this.toolStripUseBut.Click += new System.EventHandler(this.toolStripUseBut_Click);
             // 
             // ToolBoxListView
             // 
@@ -305,6 +308,12 @@ namespace GCLaunch
             if (i >= m_CatagoryList.Count)
                 return;
             catagoryType newInfo = m_CatagoryList.ElementAt(i);
+            SetListViewToSelectedItem(itemName);
+            if (m_CurrentListView == T_CurrentListView.kCommentary)
+            {
+                SetToolStipItemsEnableDisable();
+                return;
+            }
             str = newInfo.Exec;
             Process proc = new Process();
             proc.StartInfo.FileName = str;
@@ -349,6 +358,20 @@ namespace GCLaunch
         }
         int m_CurrentCommentaryUseIndex;
 
+        private void LoadCommentaryMainFile()
+        {
+            String mainFile = m_CommentaryPath + "commentary.txt";
+            if (File.Exists(mainFile))
+            {
+                m_CurrentCommentaryFile = File.ReadLines(mainFile).FirstOrDefault();
+            }
+        }
+
+        private void SetSelectedFileToUseForCommentary(String file, String path)
+        {
+            File.WriteAllLines(m_CommentaryPath + "commentary.txt", new String[] { file, path });
+        }
+
         private void ToolBoxListView_ItemChecked(object sender, ItemCheckEventArgs e)
         {
             if (e.CurrentValue == CheckState.Unchecked)
@@ -385,24 +408,25 @@ namespace GCLaunch
                 String[] directoryPathList;
                 int i;
                 value = System.Environment.CurrentDirectory;                
-                value = value + @"\Media\commentary";
+                value = Path.Combine(value, "Media", "commentary");
                 ToolBoxListView.LargeImageList.Images.Clear();
                 ToolBoxListView.SmallImageList.Images.Clear();
                 ToolBoxListView.Items.Clear();
+                m_CurrentCommentaryUseIndex = -1;
                 if (Directory.Exists(value))
                 {
                     directoryPathList = Directory.GetDirectories(value);
                     for (i = 0; i < directoryPathList.Length; i++)
                     {
                         path = directoryPathList[i];
-                        int len = path.LastIndexOf(@"\");
+                        int len = path.LastIndexOf(Path.DirectorySeparatorChar);
                         int len2 = path.Length;
                         String path2 = path.Substring(len+1,len2-len-1);
 
                         ListViewItem File1 = ToolBoxListView.Items.Add(path2, i);
                         if (File1 != null)
                         {
-                            if (File.Exists(path + @"\" + m_CurrentCommentaryFile))
+                            if (File.Exists(path + Path.DirectorySeparatorChar + m_CurrentCommentaryFile))
                             {
                                 m_CurrentCommentaryUseIndex = File1.Index;
                                 File1.Checked = true;
@@ -418,6 +442,35 @@ namespace GCLaunch
                 ToolBoxListView.CheckBoxes = false;
             }
 
+        }
+
+        private void SetOptionView(T_CurrentListView currentView)
+        {
+            bool commentary = currentView == T_CurrentListView.kCommentary;
+            if (m_ToolBoxBounds.IsEmpty)
+            {
+                m_ToolBoxBounds = ToolBoxListView.Bounds;
+            }
+            // Mono's ListView keeps its hot item index when its items change and reads that item back on a mouse move
+            typeof(ListView).GetProperty("HotItemIndex", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)?.SetValue(ToolBoxListView, -1);
+            label1.Visible = !commentary;
+            label2.Visible = commentary;
+            OptionsListView.Visible = commentary;
+            OptionsListView.Items.Clear();
+            if (commentary)
+            {
+                OptionsListView.Items.Add(" Add");
+                OptionsListView.Items.Add(" Delete");
+                OptionsListView.Items.Add(" use");
+                ToolBoxListView.View = View.List;
+                ToolBoxListView.Top = OptionsListView.Bottom;
+                ToolBoxListView.Height = m_ToolBoxBounds.Bottom - OptionsListView.Bottom;
+            }
+            else
+            {
+                ToolBoxListView.View = View.Tile;
+                ToolBoxListView.Bounds = m_ToolBoxBounds;
+            }
         }
 
         private void InitListView()
@@ -441,6 +494,20 @@ namespace GCLaunch
 
             ToolBoxListView.LargeImageList = CatagoryImageList;
             ToolBoxListView.SmallImageList = CatagoryImageList;
+        }
+
+        private void LoadToolCatagory()
+        {
+            String toolsFile = Path.Combine(System.Environment.CurrentDirectory, "Media", "tools", "tools.xml");
+            foreach (XElement tool in XDocument.Load(toolsFile).Root.Elements("Tool"))
+            {
+                catagoryType info = new catagoryType();
+                info.Catagory = (string)tool.Attribute("Catagory");
+                info.CatagoryInfo = (string)tool.Attribute("CatagoryInfo");
+                info.Exec = (string)tool.Attribute("Exec");
+                info.IconPath = (string)tool.Attribute("IconPath");
+                m_CatagoryList.AddLast(info);
+            }
         }
 
         private void SetToolStipItemsEnableDisable()
@@ -482,6 +549,29 @@ namespace GCLaunch
             CommentaryAddClick();
         }
 
+        private void toolStripUseBut_Click(object sender, EventArgs e)
+        {
+            CommentaryUseitem();
+        }
+
+        private void CommentaryAddClick()
+        {
+            using (FolderBrowserDialog folderDialog = new FolderBrowserDialog())
+            using (GCOMAFXDialogBox comafxDialog = new GCOMAFXDialogBox())
+            {
+                if (folderDialog.ShowDialog() != DialogResult.OK || !Directory.Exists(folderDialog.SelectedPath))
+                    return;
+                String[] files = Directory.GetFiles(folderDialog.SelectedPath, "*.GCOMAFX");
+                comafxDialog.AddToListItem(files.Select(Path.GetFileNameWithoutExtension).ToArray());
+                if (comafxDialog.ShowDialog() != DialogResult.OK || comafxDialog.getSelectedItem() == "")
+                    return;
+                String name = comafxDialog.getSelectedItem();
+                Directory.CreateDirectory(m_CommentaryPath + name);
+                File.Copy(Path.Combine(folderDialog.SelectedPath, name + ".GCOMAFX"), Path.Combine(m_CommentaryPath + name, name + ".GCOMAFX"), true);
+            }
+            SetListView(T_CurrentListView.kCommentary);
+        }
+
         private void CommentaryDelete()
         {
             if (m_CurrentListView == T_CurrentListView.kCommentary
@@ -489,7 +579,7 @@ namespace GCLaunch
             {
                 String path;
                 path = System.Environment.CurrentDirectory;
-                path = path + @"\Media\commentary\";
+                path = Path.Combine(path, "Media", "commentary") + Path.DirectorySeparatorChar;
                 foreach (ListViewItem item in ToolBoxListView.SelectedItems)
                 {
                     String currentDirectory = item.Text;
