@@ -265,15 +265,13 @@ namespace GCLaunch
             if (index >= 0)
             {
                 int i;
-                string str;
                 string itemName = ToolBoxListView.Items[index].Text;
                 for (i = 0; i < m_CatagoryList.Count; i++)
                 {
                     catagoryType info = m_CatagoryList.ElementAt(i);
 
                     
-                    str = info.Catagory;
-                    if (itemName == str)
+                    if (itemName == info.Catagory)
                         break;
                     
                     
@@ -295,14 +293,11 @@ namespace GCLaunch
         private void ToolBoxListView_ItemActivated(object sender, EventArgs e)
         {
             int i;
-            String str;
-            String str2;
             String itemName= ToolBoxListView.SelectedItems[0].Text;
             for (i = 0; i < m_CatagoryList.Count; i++)
             {
                 catagoryType info = m_CatagoryList.ElementAt(i);
-                str2 = info.Catagory;
-                if (itemName == str2)
+                if (itemName == info.Catagory)
                     break;
             }
             if (i >= m_CatagoryList.Count)
@@ -314,9 +309,8 @@ namespace GCLaunch
                 SetToolStipItemsEnableDisable();
                 return;
             }
-            str = newInfo.Exec;
             Process proc = new Process();
-            proc.StartInfo.FileName = str;
+            proc.StartInfo.FileName = newInfo.Exec;
             try
             {
                 proc.Start();
@@ -484,10 +478,7 @@ namespace GCLaunch
                 {
                     catagoryType info = m_CatagoryList.ElementAt(i);
                     ToolBoxListView.Items.Add(info.Catagory, i);
-				    System.Drawing.Size mySize = new System.Drawing.Size(10,10);
-				    System.Drawing.Icon myIcon;
-                    myIcon = new System.Drawing.Icon(info.IconPath, mySize);
-                    CatagoryImageList.Images.Add(myIcon);
+                    CatagoryImageList.Images.Add(new System.Drawing.Icon(info.IconPath, new System.Drawing.Size(10, 10)));
                 }
                 
             }
