@@ -413,17 +413,16 @@ namespace GCLaunch
                     for (i = 0; i < directoryPathList.Length; i++)
                     {
                         path = directoryPathList[i];
-                        int len = path.LastIndexOf(Path.DirectorySeparatorChar);
-                        int len2 = path.Length;
-                        String path2 = path.Substring(len+1,len2-len-1);
+                        int separatorIndex = path.LastIndexOf(Path.DirectorySeparatorChar);
+                        String commentaryName = path.Substring(separatorIndex + 1);
 
-                        ListViewItem File1 = ToolBoxListView.Items.Add(path2, i);
-                        if (File1 != null)
+                        ListViewItem commentaryItem = ToolBoxListView.Items.Add(commentaryName, i);
+                        if (commentaryItem != null)
                         {
                             if (File.Exists(path + Path.DirectorySeparatorChar + m_CurrentCommentaryFile))
                             {
-                                m_CurrentCommentaryUseIndex = File1.Index;
-                                File1.Checked = true;
+                                m_CurrentCommentaryUseIndex = commentaryItem.Index;
+                                commentaryItem.Checked = true;
                             }
                         }
                     }
